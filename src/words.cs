@@ -1,0 +1,10 @@
+using UnityEngine;
+
+public partial class words : MonoBehaviour {
+    public managerVars vars;
+
+    private void OnEnable() {
+        // Reloads on every enable, replacing any value set in the Inspector.
+        vars = Resources.Load<managerVars>("managerVarsContainer");
+    }
+}
