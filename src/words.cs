@@ -2,6 +2,7 @@ using UnityEngine;
 
 public partial class words : MonoBehaviour {
     public managerVars vars;
+    public string rooms;
 
     private void OnEnable() {
         // Reloads on every enable, replacing any value set in the Inspector.

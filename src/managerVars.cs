@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class managerVars : ScriptableObject {
+	public Color32[] randomColor;
+	public words[] roomWords;
+}
