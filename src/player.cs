@@ -73,7 +73,7 @@ public class player : MonoBehaviour {
 		vars.roomWords[selectedRoom].rooms = vars.roomWords[selectedRoom].rooms.Replace("\n",string.Empty);
 		roomString = vars.roomWords[selectedRoom].rooms.Split("-"[0]);
 
-		random =Random.Range(0,roomString.Length-1);
+		random =Random.Range(0,roomString.Length);
 
 		backGround();
 	}
@@ -87,9 +87,7 @@ public class player : MonoBehaviour {
 			
 			if (timer >= roomDelaySpawnSecond[selectedRoom]) {
 				
-				// Random.Range with int bounds excludes the max, so the last word in roomString is
-				// never picked.
-				random =Random.Range(0,roomString.Length-1);
+				random =Random.Range(0,roomString.Length);
 				letters = roomString[random].Substring(0,1);
 				// Spawns only if no word starting with this letter is on screen and the index
 				// differs from the last spawn; otherwise the timer stays expired and the next
@@ -101,7 +99,7 @@ public class player : MonoBehaviour {
 				}
 				
 			}else if(spawnedObje.Length<=0 && lockedObject.Length <=0){
-				random =Random.Range(0,roomString.Length-1);
+				random =Random.Range(0,roomString.Length);
 				letters = roomString[random].Substring(0,1);
 				if(GameObject.Find(letters)==null && lastRandom != random){
 					spawnedObject ();
@@ -120,7 +118,7 @@ public class player : MonoBehaviour {
 			// Rooms 0, 1 and 10 get one extra word at start; the flag clears after the first
 			// successful spawn.
 			if(selectedRoom == 0 || selectedRoom ==10 || selectedRoom == 1 ){
-				random =Random.Range(0,roomString.Length-1);
+				random =Random.Range(0,roomString.Length);
 				letters = roomString[random].Substring(0,1);
 				if(GameObject.Find(letters)==null && lastRandom != random){
 					spawnedObject ();
@@ -425,9 +423,8 @@ public class player : MonoBehaviour {
 		spawnObject.gameObject.transform.GetChild(2).GetComponent<Text>().text= roomString[random];
 
 	
-			// The same sprite goes on both child images; the max is exclusive, so the last sprite
-			// is never chosen.
-			int spriteIndex =Random.Range(0,sprite.Length-1);
+			// The same sprite goes on both child images.
+			int spriteIndex =Random.Range(0,sprite.Length);
 			spawnObject.transform.GetChild(0).transform.GetComponent<Image>().sprite = sprite[spriteIndex];
 			spawnObject.transform.GetChild(1).transform.GetComponent<Image>().sprite = sprite[spriteIndex];
 
@@ -437,7 +434,7 @@ public class player : MonoBehaviour {
 			float colliderHeight = 1*textWidth+30;
 			spawnObject.gameObject.transform.GetChild(0).GetComponent<RectTransform>().sizeDelta = new Vector3(textWidth+30,height+30, 1);
 			spawnObject.gameObject.transform.GetChild(1).GetComponent<RectTransform>().sizeDelta = new Vector3(textWidth+30,height+30, 1);	
-			spawnObject.gameObject.transform.GetChild(1).GetComponent<Image>().color = randomColors[Random.Range(0,randomColors.Length-1)];
+			spawnObject.gameObject.transform.GetChild(1).GetComponent<Image>().color = randomColors[Random.Range(0,randomColors.Length)];
 			spawnObject.gameObject.transform.GetComponent<RectTransform>().sizeDelta = new Vector3(textWidth+30,height+30, 1);
 			spawnObject.gameObject.transform.GetComponent<BoxCollider2D>().size = new Vector2(textWidth+30,colliderHeight-10);
 	
