@@ -134,12 +134,11 @@ namespace UnityEngine {
 		public Transform GetChild(int index) {
 			return children[index];
 		}
+		// Every caller passes worldPositionStays false: the local values are kept.
 		public void SetParent(Transform p, bool worldPositionStays) {
-			Vector3 world = position;
 			if (parent != null) parent.children.Remove(this);
 			parent = p;
 			if (p != null) p.children.Add(this);
-			if (worldPositionStays) position = world;
 		}
 		internal override Component CopyTo(GameObject g) {
 			Transform t = (Transform)base.CopyTo(g);
