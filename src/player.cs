@@ -430,13 +430,12 @@ public class player : MonoBehaviour {
 
 			float textWidth = spawnObject.gameObject.transform.GetChild(2).GetComponent<Text>().preferredWidth;
 			// Size follows text width: a 100-wide word gives a 130x160 box and a 130x120 collider.
-			float height = 1*textWidth+30;
-			float colliderHeight = 1*textWidth+30;
+			float height = textWidth+30;
 			spawnObject.gameObject.transform.GetChild(0).GetComponent<RectTransform>().sizeDelta = new Vector3(textWidth+30,height+30, 1);
 			spawnObject.gameObject.transform.GetChild(1).GetComponent<RectTransform>().sizeDelta = new Vector3(textWidth+30,height+30, 1);	
 			spawnObject.gameObject.transform.GetChild(1).GetComponent<Image>().color = randomColors[Random.Range(0,randomColors.Length)];
 			spawnObject.gameObject.transform.GetComponent<RectTransform>().sizeDelta = new Vector3(textWidth+30,height+30, 1);
-			spawnObject.gameObject.transform.GetComponent<BoxCollider2D>().size = new Vector2(textWidth+30,colliderHeight-10);
+			spawnObject.gameObject.transform.GetComponent<BoxCollider2D>().size = new Vector2(textWidth+30,height-10);
 	
 			
 	}
