@@ -252,7 +252,7 @@ public class player : MonoBehaviour {
 	}
 	
 	public void spawnParticle(GameObject lockObje){
-		GameObject particleObject = Instantiate(particle,new Vector3(lockObje.transform.position.x, lockObje.transform.position.y, -8), Quaternion.Euler(0, 0, 0)) as GameObject;
+		GameObject particleObject = Instantiate(particle,new Vector3(lockObje.transform.position.x, lockObje.transform.position.y, -8), Quaternion.identity) as GameObject;
 		Destroy(particleObject,5);
 	}
 	public void faildSound(){

@@ -179,7 +179,6 @@ namespace UnityEngine {
 	// The stand-in draws nothing, so rotations are not kept.
 	public struct Quaternion {
 		public static Quaternion identity;
-		public static Quaternion Euler(float x, float y, float z) { return identity; }
 	}
 	public struct Color32 {
 		public byte r, g, b, a;
