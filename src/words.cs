@@ -1,6 +1,6 @@
 using UnityEngine;
 
-public partial class words : MonoBehaviour {
+public class words : MonoBehaviour {
     public managerVars vars;
     public string rooms;
 
