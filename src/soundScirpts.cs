@@ -34,9 +34,9 @@ public class soundScirpts : MonoBehaviour {
 			soundsObjects [5].GetComponent<AudioSource> ().mute = true;
 		}
 	}
-	public void gameSound(string x){	
+	public void gameSound(string stateString){	
 		// Only the exact string "true" switches to game music.
-		if(x == "true")
+		if(stateString == "true")
 			if(PlayerPrefs.GetInt("menuMusicState") == 0){
 			soundsObjects [5].GetComponent<AudioSource> ().mute = false;
 			soundsObjects [6].GetComponent<AudioSource> ().mute = true;
